@@ -211,8 +211,7 @@ namespace DirectSound3DDemo
 			dsbuff.ControlFrequency = true; 
 			dsbuff.Guid3DAlgorithm = DSoundHelper.Guid3DAlgorithmHrtfFull;
 
-			// The buffer is loaded from currFile, not from the file argument.
-			sound = new SecondaryBuffer(currFile, dsbuff, dSound);
+			sound = new SecondaryBuffer(file, dsbuff, dSound);
 
 			sound3D = new Buffer3D(sound);
 			// In head-relative mode, source positions are measured from the listener rather than
@@ -366,10 +365,9 @@ namespace DirectSound3DDemo
 
 		private void trkHeight_Scroll(object sender, System.EventArgs e)
 		{
-			// Only h is stored here; the source itself is not moved until the next drag or
-			// rotation step writes a new position with it.
 			h = trkHeight.Value;
-			Vector3 pos = sound3D.Position;
+			Vector3 pos = new Vector3(sound3D.Position.X, sound3D.Position.Y, h);
+			sound3D.Position = pos;
 			lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + h;
 		}
 

@@ -131,6 +131,19 @@ namespace DirectSound3DDemo.Tests
 		}
 
 		[Fact]
+		public void HeightScrollMovesSourceUpAndDown()
+		{
+			using (FrmMain form = Open())
+			{
+				TrackBar height = Field<TrackBar>(form, "trkHeight");
+				height.Value = 30;
+				Raise(height, "OnScroll", EventArgs.Empty);
+				Assert.Equal(new Vector3(10, 10, 30), Source(form));
+				Assert.Equal("10, 10, 30", Label(form));
+			}
+		}
+
+		[Fact]
 		public void PanelDrawsListenerAtCentreAndSourceAtItsPoint()
 		{
 			using (FrmMain form = Open())
