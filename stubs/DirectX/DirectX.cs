@@ -26,19 +26,16 @@ namespace Microsoft.DirectX.DirectSound
 
 	public enum CooperativeLevel
 	{
-		Normal,
 		Priority
 	}
 
 	public enum BufferPlayFlags
 	{
-		Default,
 		Looping
 	}
 
 	public enum Mode3D
 	{
-		Normal,
 		HeadRelative
 	}
 
