@@ -22,6 +22,7 @@ namespace DirectSound3DDemo
 		private string	currFile = Application.StartupPath + @"\AudioMono.wav";
 		private bool mouseDown = false;
 		private bool rotating = false;
+		private Thread rotatingThread;
 		private FlickerFreePanel pnlMain;
 		private System.Windows.Forms.Label label1;
 		private int ray = 0;
@@ -63,6 +64,10 @@ namespace DirectSound3DDemo
 				{
 					components.Dispose();
 				}
+				sound3D.Dispose();
+				sound.Dispose();
+				listener.Dispose();
+				dSound.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -312,6 +317,7 @@ namespace DirectSound3DDemo
 			if (rotating)
 			{
 				rotating = false;
+				rotatingThread.Join();
 				btnRotate.Text = "Rotate Source";
 				return;
 			}
@@ -325,7 +331,7 @@ namespace DirectSound3DDemo
 			angle = (int)Math.Round((Math.Atan2(sound3D.Position.Y, sound3D.Position.X) * 180) / Math.PI);
 
 			//create a thread to continue the rotation in background
-			Thread rotatingThread = new Thread(new ThreadStart(rotator));
+			rotatingThread = new Thread(new ThreadStart(rotator));
 			// The flag is set before the thread starts so that the loop runs at least once.
 			rotating = true;
 			rotatingThread.Start();
@@ -349,8 +355,12 @@ namespace DirectSound3DDemo
 					(float)Math.Sin((tempAngle * Math.PI) / 180) * tempRay, h);
 				sound3D.Position = pos;
 				// Sleeping 50 ms per 2-degree step makes a full circle take about 9 seconds.
-				lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + h;
-				pnlMain.Refresh();
+				// The label and the panel belong to the UI thread, so they are updated there.
+				this.BeginInvoke(new MethodInvoker(delegate
+				{
+					lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + h;
+					pnlMain.Refresh();
+				}));
                
 				//increment the angle by 2... smoother results
 				tempAngle += 2;
@@ -373,8 +383,9 @@ namespace DirectSound3DDemo
 
 		protected override void OnClosed(EventArgs e)
 		{
-			// Clearing the flag stops the rotation thread's loop.
+			// Clearing the flag stops the rotation thread's loop; it is waited for before the form goes.
 			rotating = false;
+			if (rotatingThread != null) rotatingThread.Join();
 			base.OnClosed (e);
 		}
 

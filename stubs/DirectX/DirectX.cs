@@ -1,7 +1,7 @@
 // Stand-in for Managed DirectX's DirectSound, which no registry serves and Mono can't load.
 // It is a plain stand-in for the sound device: it keeps what the form sets and hands it back
-// when read, reads the wave file it is given, and makes no sound. Only the members that
-// FrmMain calls are here.
+// when read, reads the wave file it is given, makes no sound and holds nothing to release
+// (Dispose does nothing). Only the members that FrmMain calls are here.
 namespace Microsoft.DirectX
 {
 	public struct Vector3
@@ -49,6 +49,10 @@ namespace Microsoft.DirectX.DirectSound
 		public void SetCooperativeLevel(IntPtr owner, CooperativeLevel level)
 		{
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 
 	public class BufferDescription
@@ -67,6 +71,10 @@ namespace Microsoft.DirectX.DirectSound
 		}
 
 		public void Play(int priority, BufferPlayFlags flags)
+		{
+		}
+
+		public void Dispose()
 		{
 		}
 	}
@@ -88,6 +96,10 @@ namespace Microsoft.DirectX.DirectSound
 		public Buffer3D(SecondaryBuffer buffer)
 		{
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 
 	public struct Listener3DOrientation
@@ -103,6 +115,10 @@ namespace Microsoft.DirectX.DirectSound
 		public float DopplerFactor;
 
 		public Listener3D(Buffer buffer)
+		{
+		}
+
+		public void Dispose()
 		{
 		}
 	}

@@ -106,6 +106,8 @@ namespace DirectSound3DDemo.Tests
 				Button rotate = Field<Button>(form, "btnRotate");
 				Panel panel = Field<Panel>(form, "pnlMain");
 				double radius = Radius(Source(form));
+				int labelThread = 0;
+				Field<Label>(form, "lblSoundPos").TextChanged += delegate { labelThread = Thread.CurrentThread.ManagedThreadId; };
 
 				rotate.PerformClick();
 				Assert.Equal("Stop Rotation", rotate.Text);
@@ -114,6 +116,8 @@ namespace DirectSound3DDemo.Tests
 				Pump(200);
 				Assert.NotEqual(pos, Source(form));
 				Assert.Equal(Math.Round(radius), Radius(Source(form)), 3);
+				// The rotation updates the label on the UI thread, not on its own.
+				Assert.Equal(Thread.CurrentThread.ManagedThreadId, labelThread);
 
 				// A click on the panel while rotating leaves the source on its circle.
 				Raise(panel, "OnMouseDown", Mouse(panel, 100, 100));
