@@ -25,7 +25,7 @@ namespace DirectSound3DDemo
 		private Thread rotatingThread;
 		private FlickerFreePanel pnlMain;
 		private System.Windows.Forms.Label label1;
-		private int ray = 0;
+		private int radius = 0;
 		private int angle = 0;
 		private int h = 0;
 		private Microsoft.DirectX.DirectSound.Listener3D listener;
@@ -324,8 +324,8 @@ namespace DirectSound3DDemo
 
 			btnRotate.Text = "Stop Rotation";
 
-			//find the ray starting from the current position
-			ray = (int)Math.Round(Math.Sqrt(Math.Pow(sound3D.Position.X, 2.0) + Math.Pow(sound3D.Position.Y, 2.0)));
+			//find the radius starting from the current position
+			radius = (int)Math.Round(Math.Sqrt(Math.Pow(sound3D.Position.X, 2.0) + Math.Pow(sound3D.Position.Y, 2.0)));
 
 			//find the current angle
 			angle = (int)Math.Round((Math.Atan2(sound3D.Position.Y, sound3D.Position.X) * 180) / Math.PI);
@@ -339,7 +339,7 @@ namespace DirectSound3DDemo
         
 		private void rotator()
 		{
-			int tempRay = ray;
+			int tempRadius = radius;
 			int tempAngle = angle;
 
 			//make sure that the angle is even
@@ -351,8 +351,8 @@ namespace DirectSound3DDemo
 			{
 				//calculate the position relative to the new angle
 				Vector3 pos = new Vector3(
-					(float)Math.Cos((tempAngle * Math.PI) / 180) * tempRay,
-					(float)Math.Sin((tempAngle * Math.PI) / 180) * tempRay, h);
+					(float)Math.Cos((tempAngle * Math.PI) / 180) * tempRadius,
+					(float)Math.Sin((tempAngle * Math.PI) / 180) * tempRadius, h);
 				sound3D.Position = pos;
 				// Sleeping 50 ms per 2-degree step makes a full circle take about 9 seconds.
 				// The label and the panel belong to the UI thread, so they are updated there.
