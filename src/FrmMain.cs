@@ -27,7 +27,7 @@ namespace DirectSound3DDemo
 		private System.Windows.Forms.Label label1;
 		private int radius = 0;
 		private int angle = 0;
-		private int h = 0;
+		private int sourceHeight = 0;
 		private Microsoft.DirectX.DirectSound.Listener3D listener;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label lblSoundPos;
@@ -289,9 +289,9 @@ namespace DirectSound3DDemo
 				// Panel pixels map to sound units one to one, with the panel centre as the origin
 				// and Y flipped so up is positive; a click at (200, 100) on the 312-pixel panel
 				// gives (44, 56).
-				Vector3 pos = new Vector3(-(pnlMain.Width / 2) + e.X, (pnlMain.Height / 2) - e.Y, h);
+				Vector3 pos = new Vector3(-(pnlMain.Width / 2) + e.X, (pnlMain.Height / 2) - e.Y, sourceHeight);
 				sound3D.Position = pos;
-				lblSoundPos.Text = pos.X + ", " + pos.Y + ", " + h;
+				lblSoundPos.Text = pos.X + ", " + pos.Y + ", " + sourceHeight;
 				pnlMain.Refresh();
 			}
 		}
@@ -300,9 +300,9 @@ namespace DirectSound3DDemo
 		{
 			if (mouseDown && !rotating)
 			{
-				Vector3 pos = new Vector3(-(pnlMain.Width / 2) + e.X, (pnlMain.Height / 2) - e.Y, h);
+				Vector3 pos = new Vector3(-(pnlMain.Width / 2) + e.X, (pnlMain.Height / 2) - e.Y, sourceHeight);
 				sound3D.Position = pos;
-				lblSoundPos.Text = pos.X + ", " + pos.Y + ", " + h;
+				lblSoundPos.Text = pos.X + ", " + pos.Y + ", " + sourceHeight;
 				pnlMain.Refresh();
 			}
 		}
@@ -352,13 +352,13 @@ namespace DirectSound3DDemo
 				//calculate the position relative to the new angle
 				Vector3 pos = new Vector3(
 					(float)Math.Cos((tempAngle * Math.PI) / 180) * tempRadius,
-					(float)Math.Sin((tempAngle * Math.PI) / 180) * tempRadius, h);
+					(float)Math.Sin((tempAngle * Math.PI) / 180) * tempRadius, sourceHeight);
 				sound3D.Position = pos;
 				// Sleeping 50 ms per 2-degree step makes a full circle take about 9 seconds.
 				// The label and the panel belong to the UI thread, so they are updated there.
 				this.BeginInvoke(new MethodInvoker(delegate
 				{
-					lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + h;
+					lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + sourceHeight;
 					pnlMain.Refresh();
 				}));
                
@@ -375,10 +375,10 @@ namespace DirectSound3DDemo
 
 		private void trkHeight_Scroll(object sender, System.EventArgs e)
 		{
-			h = trkHeight.Value;
-			Vector3 pos = new Vector3(sound3D.Position.X, sound3D.Position.Y, h);
+			sourceHeight = trkHeight.Value;
+			Vector3 pos = new Vector3(sound3D.Position.X, sound3D.Position.Y, sourceHeight);
 			sound3D.Position = pos;
-			lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + h;
+			lblSoundPos.Text = String.Format("{0:N0}", pos.X) + ", " + String.Format("{0:N0}", pos.Y) + ", " + sourceHeight;
 		}
 
 		protected override void OnClosed(EventArgs e)
